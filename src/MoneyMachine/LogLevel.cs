@@ -1,0 +1,10 @@
+namespace MoneyMachine
+{
+    public enum LogLevel
+    {
+        DEBUG,
+        ERROR,
+        INFO,
+        WARNING
+    }
+}
