@@ -116,11 +116,11 @@ namespace MoneyMachine
             _updatingThread = new Thread(updater);
             _bAPI = new BetfairAPI();
             Logger.Log(this, "Vytvoreno betfair API", LogLevel.DEBUG);
+            _bAPI.Connect("demo_user", "YOUR_PASSWORD");
+            Logger.Log(this, "betfairAPI: Login", LogLevel.DEBUG);
 
             if (saveMode)
             {
-                _bAPI.Connect("demo_user", "YOUR_PASSWORD");
-                Logger.Log(this, "betfairAPI: Login", LogLevel.DEBUG);
                 _markets = (List<MarketData>)_bAPI.GetAllEvents();
                 saveMarketsStdout("", _markets);
                 return;
