@@ -43,7 +43,7 @@ namespace MoneyMachine
         {
             GetAllMarketsResp resp = _exchange.getAllMarkets(new GetAllMarketsReq() { header = Header() });
             CheckErrors("getAllMarkets", resp.header.errorCode, resp.errorCode);
-            return MarketData.Parse(resp.marketData ?? string.Empty);
+            return MarketData.Parse(resp.marketData);
         }
 
         /// <summary>
@@ -53,10 +53,8 @@ namespace MoneyMachine
         {
             GetMarketResp market = _exchange.getMarket(new GetMarketReq() { header = Header(), marketId = marketID });
             CheckErrors("getMarket", market.header.errorCode, market.errorCode);
-            GetMarketPricesCompressedResp prices = _exchange.getMarketPricesCompressed(new GetMarketPricesCompressedReq() { header = Header(), marketId = marketID });
-            CheckErrors("getMarketPricesCompressed", prices.header.errorCode, prices.errorCode);
 
-            IList<Runner> runners = MarketPrices.Parse(prices.marketPrices).Runners;
+            IList<Runner> runners = GetCompressedPrices(marketID).Runners;
             foreach (Runner runner in runners)
             {
                 runner.SelectionName = market.market.runners.Where(x => x.selectionId == runner.SelectionID).Select(x => x.name).FirstOrDefault();
@@ -66,7 +64,14 @@ namespace MoneyMachine
 
         public double GetTotalAmountMatched(int marketID)
         {
-            return GetMarketPrices(marketID).Sum(x => x.TotalAmountMatched);
+            return GetCompressedPrices(marketID).Runners.Sum(x => x.TotalAmountMatched);
+        }
+
+        private MarketPrices GetCompressedPrices(int marketID)
+        {
+            GetMarketPricesCompressedResp prices = _exchange.getMarketPricesCompressed(new GetMarketPricesCompressedReq() { header = Header(), marketId = marketID });
+            CheckErrors("getMarketPricesCompressed", prices.header.errorCode, prices.errorCode);
+            return MarketPrices.Parse(prices.marketPrices);
         }
 
         /// <summary>

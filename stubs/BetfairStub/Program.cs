@@ -112,7 +112,7 @@ namespace BetfairStub
                 string records = string.Concat(book.Elements("market").Select(m => ":" + string.Join("~",
                     m.Attribute("id").Value, Escape(m.Attribute("name").Value), m.Attribute("status").Value,
                     ((long)(Start(m) - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds).ToString(CultureInfo.InvariantCulture),
-                    Escape(m.Attribute("menuPath").Value), m.Elements("runner").Count(), string.IsNullOrEmpty((string)m.Attribute("winner")) ? 0 : 1,
+                    Escape(m.Attribute("menuPath").Value), m.Elements("runner").Count(), Winners(m),
                     Number(m.Elements("runner").Sum(r => (double)r.Attribute("matched"))))));
                 return Response(ns, operation, sessionToken, "OK", new XElement(ns + "marketData", records));
             }
@@ -130,7 +130,7 @@ namespace BetfairStub
                 // header: marketId~currency~status~inPlayDelay~winners~information~discountAllowed~baseRate~refreshTime,
                 // then a record a runner: its ten fields and '|' price~amount~B or L~depth for each price.
                 string prices = string.Join("~", market.Attribute("id").Value, "GBP", market.Attribute("status").Value, 0,
-                    string.IsNullOrEmpty((string)market.Attribute("winner")) ? 0 : 1, Escape(market.Attribute("name").Value), "true", "5.0", 0)
+                    Winners(market), Escape(market.Attribute("name").Value), "true", "5.0", 0)
                     + string.Concat(market.Elements("runner").Select((r, index) => ":" + string.Join("~", r.Attribute("id").Value, index,
                         Number((double)r.Attribute("matched")), 0, 0, 0, "false", 0, 0, 0) + string.Concat(
                         r.Elements().Select((p, depth) => "|" + string.Join("~", Number((double)p.Attribute("price")), Number((double)p.Attribute("amount")),
@@ -147,7 +147,7 @@ namespace BetfairStub
         {
             return new XElement("rss", new XAttribute("version", "2.0"), new XElement("channel",
                 new XElement("title", "Betfair results"),
-                book.Elements("market").Where(m => !string.IsNullOrEmpty((string)m.Attribute("winner"))).Select(m => new XElement("item",
+                book.Elements("market").Where(m => Winners(m) == 1).Select(m => new XElement("item",
                     new XElement("title", m.Attribute("menuPath").Value + " / " + m.Attribute("name").Value),
                     new XElement("link", "http://localhost/results?marketID=" + m.Attribute("id").Value),
                     new XElement("description", "Winner(s): " + m.Attribute("winner").Value)))));
@@ -169,6 +169,11 @@ namespace BetfairStub
             int minutes;
             if (int.TryParse(start, out minutes)) return DateTime.UtcNow.AddMinutes(minutes);
             return DateTime.Parse(start, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+        }
+
+        private static int Winners(XElement market)
+        {
+            return string.IsNullOrEmpty((string)market.Attribute("winner")) ? 0 : 1;
         }
 
         private static string Field(XElement element, string name)
