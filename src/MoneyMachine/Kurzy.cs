@@ -129,7 +129,7 @@ namespace MoneyMachine
             _connection = new MySQLFunctions();
 
             Logger.Log(this, "Vytvorena MySql Instance",LogLevel.DEBUG);
-            _markets = loadMarkets("markety.dat");
+            _markets = loadMarkets("markety.dat") ?? new List<MarketData>();
             Logger.Log(this, "Inicializovana trida Kurzy", LogLevel.DEBUG); 
         }
 
@@ -141,6 +141,7 @@ namespace MoneyMachine
                 return;
             }
             Logger.Log(this, "Kurzy: Spoustim nacitani kurzu.", LogLevel.INFO);
+            _updatingThread = new Thread(updater);
             _updatingThread.IsBackground = true;
             _updatingThread.Start();
 
@@ -337,7 +338,7 @@ namespace MoneyMachine
                             if (_markets.Where(x => x.MarketID == market.MarketID).Count() == 0)
                             {
                                 DateTime marketTime = market.EventDate;
-                                if ( marketTime.AddMinutes(_deleteOldMatchesMin)  < DateTime.Now)
+                                if ( marketTime.AddMinutes(_deleteOldMatchesMin)  < DateTime.UtcNow)
                                 {
                                     Logger.Log("UPDATE: Nepridavam market, bo je proslej jak mliko ve vesnickem buffetu! (" + market.EventDate + ")", LogLevel.ERROR);
                                     continue;
@@ -373,7 +374,7 @@ namespace MoneyMachine
                     foreach (MarketData market in _markets)
                     {
                         DateTime marketTime = market.EventDate;
-                        if ( marketTime.AddMinutes(_deleteOldMatchesMin) <= DateTime.Now)
+                        if ( marketTime.AddMinutes(_deleteOldMatchesMin) <= DateTime.UtcNow)
                         {
                             Logger.Log("UPDATE: Pridavam ke smazani zastaraly market: " + market.MarketID + " (" + market.EventDate.ToString() + ")", LogLevel.DEBUG);
                             zastaraleMarkety.Add(market);
@@ -402,7 +403,7 @@ namespace MoneyMachine
                 foreach (var market in _markets)
                 {
                     marketID = market.MarketID;
-                    if (market.EventDate > DateTime.Now)
+                    if (market.EventDate > DateTime.UtcNow)
                     {
                         Logger.Log(string.Format("Skipping market (not started yet): {0} ({1})", marketID, market.EventDate.ToString()), LogLevel.DEBUG);
                         continue;
@@ -444,7 +445,7 @@ namespace MoneyMachine
                             if (cache.ContainsKey(marketID))
                             {
                                 cache[marketID].runners.Add(r);
-                                Logger.Log("Nacteny kurzy pro market: " + marketID + " a Selection: " + r.SelectionName + " - Lay: " + r.LayPrices.OrderBy(x => x.Price).FirstOrDefault().Price + "(" + r.LayPrices.OrderBy(x => x.Price).FirstOrDefault().AmountAvaible + ") Back: " + r.BackPrices.OrderByDescending(x => x.Price).FirstOrDefault().Price + "(" + r.BackPrices.OrderByDescending(x => x.Price).FirstOrDefault().AmountAvaible + ")", LogLevel.INFO);
+                                Logger.Log("Nacteny kurzy pro market: " + marketID + " a Selection: " + r.SelectionName + " - Lay: " + r.LayPrices.OrderBy(x => x.Price).FirstOrDefault()?.Price + "(" + r.LayPrices.OrderBy(x => x.Price).FirstOrDefault()?.AmountAvaible + ") Back: " + r.BackPrices.OrderByDescending(x => x.Price).FirstOrDefault()?.Price + "(" + r.BackPrices.OrderByDescending(x => x.Price).FirstOrDefault()?.AmountAvaible + ")", LogLevel.INFO);
                             }
                             else
                             {
@@ -471,7 +472,17 @@ namespace MoneyMachine
                         // pro kazdy selection v "selKurzy" provedeme agregaci a ulozeni do DB
                         foreach (var sel in selKurzy.Keys)
                         {
-                            double closeVolume = _bAPI.GetTotalAmountMatched(marketID);
+                            double closeVolume;
+                            try
+                            {
+                                closeVolume = _bAPI.GetTotalAmountMatched(marketID);
+                            }
+                            catch (Exception e)
+                            {
+                                Logger.Log("Chyba nacitani closeVolume pro: " + sel + " v marketu: " + marketID, LogLevel.ERROR);
+                                Logger.Log("  " + e.Message, LogLevel.DEBUG);
+                                continue;
+                            }
                             // Lay
                             try
                             {
@@ -510,7 +521,15 @@ namespace MoneyMachine
                         // nastavime openDate na aktualni datum
                         cache[marketID].openDate = DateTime.Now;
                         // nastavime openVolume na aktualni hodnotu
-                        cache[marketID].openVolume = _bAPI.GetTotalAmountMatched(marketID);
+                        try
+                        {
+                            cache[marketID].openVolume = _bAPI.GetTotalAmountMatched(marketID);
+                        }
+                        catch (Exception e)
+                        {
+                            cache[marketID].openVolume = -1;
+                            Logger.Log("Chyba nacitani openVolume pro market " + marketID + " - " + e.Message, LogLevel.ERROR);
+                        }
                         // promazeme cache odpovidajici market ID
                         cache[marketID].runners.Clear();
 

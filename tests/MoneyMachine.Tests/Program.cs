@@ -4,6 +4,7 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using MySql.Data.MySqlClient;
 
@@ -45,7 +46,7 @@ namespace MoneyMachine.Tests
                 new XElement("lay", new XAttribute("price", lay + 0.5), new XAttribute("amount", 20)));
         }
 
-        public Process Start(string arguments)
+        public Process Start(string arguments, string timeZone = null)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MoneyMachine.exe") + "\" " + arguments)
             {
@@ -54,6 +55,7 @@ namespace MoneyMachine.Tests
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
             };
+            if (timeZone != null) start.EnvironmentVariables["TZ"] = timeZone;
             return Process.Start(start);
         }
 
@@ -95,19 +97,29 @@ namespace MoneyMachine.Tests
 
         /// <summary>
         /// Runs code that makes SOAP proxies in an AppDomain of its own: under Mono, the first proxy
-        /// leaves ConfigurationManager in a test host reading the test host's own configuration file.
+        /// switches ConfigurationManager to the web configuration system, which in a test host reads
+        /// none of the program's settings. The domain makes that first proxy and switches back.
         /// </summary>
         public static void InDomainOfItsOwn(CrossAppDomainDelegate action)
         {
             AppDomain domain = AppDomain.CreateDomain("BetfairAPI", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
+                domain.DoCallBack(KeepClientConfiguration);
                 domain.DoCallBack(action);
             }
             finally
             {
                 AppDomain.Unload(domain);
             }
+        }
+
+        private static void KeepClientConfiguration()
+        {
+            FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object clientConfiguration = configSystem.GetValue(null);
+            new MoneyMachine.BetfairAPI();
+            configSystem.SetValue(null, clientConfiguration);
         }
 
         public void Dispose()

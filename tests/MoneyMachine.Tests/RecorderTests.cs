@@ -20,7 +20,9 @@ namespace MoneyMachine.Tests
                 program.Dump("markety.dat");
                 Func<double, double, double, double[], System.Xml.Linq.XElement[]> book = (back, lay, matched, other) => new[] {
                     Program.Market(id + 1, "\\Soccer\\German Soccer\\Home v Away " + id, -1, null,
-                        Program.Runner(1, "Home", matched, back, lay), Program.Runner(2, "Away", 100, other[0], other[1])),
+                        Program.Runner(1, "Home", matched, back, lay), Program.Runner(2, "Away", 100, other[0], other[1]),
+                        new System.Xml.Linq.XElement("runner", new System.Xml.Linq.XAttribute("id", 3), new System.Xml.Linq.XAttribute("name", "Draw"), new System.Xml.Linq.XAttribute("matched", 0),
+                            new System.Xml.Linq.XElement("lay", new System.Xml.Linq.XAttribute("price", 4), new System.Xml.Linq.XAttribute("amount", 5)))),
                     Program.Market(id + 2, "\\Ice Hockey\\NHL\\Ice " + id, -2, null, Program.Runner(1, "Ice", 10, 2, 2.1)),
                     Program.Market(id + 3, "\\Darts\\PDC\\Darts " + id, -2, null, Program.Runner(1, "Darts", 10, 2, 2.1)),
                     Program.Market(id + 4, "\\Soccer\\Old\\Settled " + id, -150, "Winner", Program.Runner(1, "Winner", 10, 2, 2.1)) };
@@ -52,7 +54,7 @@ namespace MoneyMachine.Tests
             Assert.Equal(new[] { "Home v Away " + id + "/0/Match Odds", "Ice " + id + "/1/Match Odds", "Darts " + id + "/2/Match Odds" },
                 Program.Rows("SELECT z.name, z.typTrhu, t.nazev FROM trhy t JOIN zapasy z ON z.id = t.idZapasu WHERE t.marketID BETWEEN @v AND @v + 9 ORDER BY t.marketID", id)
                     .Select(r => r[0] + "/" + r[1] + "/" + r[2]));
-            Assert.Equal(new[] { "1/Home/False", "1/Away/False", "2/Ice/False", "3/Darts/False", "4/Winner/True" },
+            Assert.Equal(new[] { "1/Home/False", "1/Away/False", "1/Draw/False", "2/Ice/False", "3/Darts/False", "4/Winner/True" },
                 Program.Rows("SELECT marketID, nazev, isWin FROM selections WHERE marketID BETWEEN @v AND @v + 9 ORDER BY marketID, id", id)
                     .Select(r => ((long)r[0] - id) + "/" + r[1] + "/" + r[2]));
 
@@ -62,6 +64,8 @@ namespace MoneyMachine.Tests
                 Program.Rows("SELECT typ, openPrice, closePrice, lowPrice, highPrice, volume, minutes FROM " + table + " WHERE marketID=@v AND selectionID='Home' ORDER BY id LIMIT 2", id + 1)
                     .Select(r => string.Join("/", r.ItemArray.Select(x => Convert.ToString(x, System.Globalization.CultureInfo.InvariantCulture)))));
             Assert.Equal(2, Program.Rows("SELECT * FROM " + table + " WHERE marketID=@v AND selectionID='Away'", id + 1).Length);
+            // a runner with no back offers: its Lay candle alone
+            Assert.Equal(0, Program.Rows("SELECT typ FROM " + table + " WHERE marketID=@v AND selectionID='Draw'", id + 1).Single()[0]);
         }
 
         [Fact]
@@ -75,7 +79,8 @@ namespace MoneyMachine.Tests
                 program.Dump("markety.dat");
 
                 string output;
-                using (Process recorder = program.Start("update"))
+                // west of UTC, where the local clock is behind the markets' UTC start times
+                using (Process recorder = program.Start("update", "Etc/GMT+5"))
                 {
                     StringBuilder lines = new StringBuilder();
                     recorder.OutputDataReceived += (sender, e) => { lock (lines) lines.AppendLine(e.Data); };
@@ -96,6 +101,39 @@ namespace MoneyMachine.Tests
                 Assert.Contains("- 501 (Match Odds )", output);
                 Assert.Contains("Chybne zadani!", output);
                 Assert.Contains("Zastavuji nacitani kurzu.", output);
+            }
+        }
+
+        [Fact]
+        public void RecorderStartsWithoutMarketsFileAndAgainAfterStop()
+        {
+            using (Program program = new Program())
+            {
+                program.WriteBook();
+                string directory = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = program.Folder;
+                try
+                {
+                    Program.InDomainOfItsOwn(() =>
+                    {
+                        StringWriter output = new StringWriter();
+                        Console.SetOut(output);
+                        Kurzy recorder = new Kurzy(false);
+                        recorder.runUpdateThread();
+                        Thread.Sleep(2000);
+                        recorder.stopUpdateThread();
+                        Thread.Sleep(2000);
+                        recorder.runUpdateThread();
+                        Thread.Sleep(2000);
+                        recorder.stopUpdateThread();
+                        Assert.Equal(2, output.ToString().Split('\n').Count(x => x.Contains("Zastavuji nacitani kurzu.")));
+                        Assert.Contains("Nacteno zapasu: 0", output.ToString());
+                    });
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = directory;
+                }
             }
         }
     }
