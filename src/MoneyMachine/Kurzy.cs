@@ -30,7 +30,7 @@ namespace MoneyMachine
             public long closeValue;
         }
 
-        private Dictionary<long,cacheEntry> cache;
+        private Dictionary<long,cacheEntry> cache = new Dictionary<long, cacheEntry>();
 
         public List<MarketData> loadMarkets(string filename)
         {
@@ -73,6 +73,7 @@ namespace MoneyMachine
                 
             }
             catch {
+                throw;
             }
             finally
             {
@@ -96,6 +97,7 @@ namespace MoneyMachine
             }
             catch
             {
+                throw;
             }
             finally
             {
