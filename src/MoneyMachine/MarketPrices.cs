@@ -59,9 +59,9 @@ namespace MoneyMachine
             {
                 // The part before the first '|' holds the ten runner fields. Each part after it is
                 // one group of price quadruples.
-                string[] runners = marketLinesList[index].Split(new[] { '|' });
-                string[] trimmedRunners = runners.Select((x) => x.Trim()).ToArray();
-                string[] runnerDetails = trimmedRunners[0].Split(new[] { '~' });
+                string[] runnerParts = marketLinesList[index].Split(new[] { '|' });
+                string[] trimmedRunnerParts = runnerParts.Select((x) => x.Trim()).ToArray();
+                string[] runnerDetails = trimmedRunnerParts[0].Split(new[] { '~' });
                 string[] trimmedRunnerDetails = runnerDetails.Select((x) => x.Trim()).ToArray();
                 Runner runner = new Runner();
                 runner.SelectionID = Convert.ToInt32(trimmedRunnerDetails[0]);
@@ -74,7 +74,7 @@ namespace MoneyMachine
                 runner.FarSPPrice = DoubleHelper.Parse(trimmedRunnerDetails[7]);
                 runner.NearSPPrice = DoubleHelper.Parse(trimmedRunnerDetails[8]);
                 runner.ActualSPPrice = DoubleHelper.Parse(trimmedRunnerDetails[9]);
-                foreach (string runnerPrices in trimmedRunners.Skip(1))
+                foreach (string runnerPrices in trimmedRunnerParts.Skip(1))
                 {
                     string[] runnerPricesDetails = runnerPrices.Split(new[] { '~' });
                     string[] trimmedRunnerPricesDetails = runnerPricesDetails.Select((x) => x.Trim()).ToArray();

@@ -121,7 +121,7 @@ namespace MoneyMachine
             if (this.dryRun) return null;
 
 
-            DataSet nvm = new DataSet();
+            DataSet dataSet = new DataSet();
             if (_connection.State != System.Data.ConnectionState.Open)
             {
                 Logger.Log("OPEN Connection: Connection is null!", LogLevel.DEBUG);
@@ -133,9 +133,9 @@ namespace MoneyMachine
                 cmd.CommandText = command;
 
                 MySqlDataAdapter da = new MySqlDataAdapter(cmd);
-                da.Fill(nvm);
+                da.Fill(dataSet);
 
-                return nvm;
+                return dataSet;
             }
         }
 
@@ -525,36 +525,36 @@ namespace MoneyMachine
                 return false;
             }
 
-            StringBuilder nvm = new StringBuilder("UPDATE `obchody` SET ");
+            StringBuilder query = new StringBuilder("UPDATE `obchody` SET ");
             MySqlCommand cmd = new MySqlCommand();
 
             try
             {
-                if (!string.IsNullOrEmpty(nazevZapasu)) { nvm.Append("matchName=@matchName,"); cmd.Parameters.AddWithValue("@matchName", nazevZapasu); }
-                if (likviditaStart >= 0) { nvm.Append("likvidita_start=@likvStart,"); cmd.Parameters.AddWithValue("@likvStart", likviditaStart); }
-                if (kurzStart >= 0) { nvm.Append("kurzStart=@kurzStart,"); cmd.Parameters.AddWithValue("@kurzStart", kurzStart); }
-                if (datumSazky != default(DateTime)) { nvm.Append("datumSazky=@datumSazky,"); cmd.Parameters.AddWithValue("@datumSazky", datumSazky); }
-                if (kurzSazky >= 0) { nvm.Append("kurzSazky=@kurzSazky,"); cmd.Parameters.AddWithValue("@kurzSazky", kurzSazky); }
-                if (volume >= 0) { nvm.Append("volume=@volume,"); cmd.Parameters.AddWithValue("@volume", volume); }
-                if (datumKonec != default(DateTime)) { nvm.Append("datumKonec=@datKon,"); cmd.Parameters.AddWithValue("@datKon", datumKonec); }
-                if (kurzKonec >= 0) { nvm.Append("kurzKonec=@kurKon,"); cmd.Parameters.AddWithValue("@kurKon", kurzKonec); }
+                if (!string.IsNullOrEmpty(nazevZapasu)) { query.Append("matchName=@matchName,"); cmd.Parameters.AddWithValue("@matchName", nazevZapasu); }
+                if (likviditaStart >= 0) { query.Append("likvidita_start=@likvStart,"); cmd.Parameters.AddWithValue("@likvStart", likviditaStart); }
+                if (kurzStart >= 0) { query.Append("kurzStart=@kurzStart,"); cmd.Parameters.AddWithValue("@kurzStart", kurzStart); }
+                if (datumSazky != default(DateTime)) { query.Append("datumSazky=@datumSazky,"); cmd.Parameters.AddWithValue("@datumSazky", datumSazky); }
+                if (kurzSazky >= 0) { query.Append("kurzSazky=@kurzSazky,"); cmd.Parameters.AddWithValue("@kurzSazky", kurzSazky); }
+                if (volume >= 0) { query.Append("volume=@volume,"); cmd.Parameters.AddWithValue("@volume", volume); }
+                if (datumKonec != default(DateTime)) { query.Append("datumKonec=@datKon,"); cmd.Parameters.AddWithValue("@datKon", datumKonec); }
+                if (kurzKonec >= 0) { query.Append("kurzKonec=@kurKon,"); cmd.Parameters.AddWithValue("@kurKon", kurzKonec); }
                 // Enum value 0 is the "no change" marker, so a member with value 0 can never be
                 // written through this method.
-                if (druhSazky != 0) { nvm.Append("druhSazky=@dz,"); cmd.Parameters.AddWithValue("@dz", druhSazky); }
-                if (!string.IsNullOrEmpty(userParametr)) { nvm.Append("userParametr=@up,"); cmd.Parameters.AddWithValue("@up", userParametr); }
-                if (updateTestMode) { nvm.Append("testMode=@tm,"); cmd.Parameters.AddWithValue("@tm", testMode); }
-                if (updateIsWin) { nvm.Append("isWin=@iw,"); cmd.Parameters.AddWithValue("@iw", isWin); }
+                if (druhSazky != 0) { query.Append("druhSazky=@dz,"); cmd.Parameters.AddWithValue("@dz", druhSazky); }
+                if (!string.IsNullOrEmpty(userParametr)) { query.Append("userParametr=@up,"); cmd.Parameters.AddWithValue("@up", userParametr); }
+                if (updateTestMode) { query.Append("testMode=@tm,"); cmd.Parameters.AddWithValue("@tm", testMode); }
+                if (updateIsWin) { query.Append("isWin=@iw,"); cmd.Parameters.AddWithValue("@iw", isWin); }
                 
                 // Odmaze posledni carku
-                nvm = nvm.Remove(nvm.Length - 1, 1);
+                query = query.Remove(query.Length - 1, 1);
 
-                nvm.Append(" WHERE marketID=@marketID AND strategyId=@strategie");
+                query.Append(" WHERE marketID=@marketID AND strategyId=@strategie");
                 cmd.Parameters.AddWithValue("@marketID", marketID);
                 cmd.Parameters.AddWithValue("@strategie", strategie);
                 
-                cmd.CommandText = nvm.ToString();
+                cmd.CommandText = query.ToString();
                 cmd.Connection = this._connection;
-                Logger.Log("updateObchod: Execution query: "+nvm.ToString(), LogLevel.DEBUG);
+                Logger.Log("updateObchod: Execution query: "+query.ToString(), LogLevel.DEBUG);
                 // True only when exactly one row changed. MySQL may count an update that writes
                 // the same values as 0 rows, so that case returns false.
                 return cmd.ExecuteNonQuery() == 1;
