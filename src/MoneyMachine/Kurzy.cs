@@ -38,8 +38,7 @@ namespace MoneyMachine
             try
             {
                 if (!File.Exists(filename)) return null;
-                IFormatter formatter;
-                formatter = new BinaryFormatter(); ;
+                IFormatter formatter = new BinaryFormatter();
                 // binarne nacteme nabidky
                 inputStream = File.Open(filename, FileMode.Open);
                 List<MarketData> retVal = new List<MarketData>();
@@ -66,8 +65,7 @@ namespace MoneyMachine
             Stream outputStream = null;
             try
             {
-                IFormatter formatter;
-                formatter = new BinaryFormatter();
+                IFormatter formatter = new BinaryFormatter();
                 outputStream = File.Create(filename);
                 formatter.Serialize(outputStream, markety);
                 
@@ -87,8 +85,7 @@ namespace MoneyMachine
             Stream outputStream = null;
             try
             {
-                IFormatter formatter;
-                formatter = new BinaryFormatter();
+                IFormatter formatter = new BinaryFormatter();
                 StreamWriter sw = new StreamWriter(Console.OpenStandardOutput());
                 sw.AutoFlush = true;
                 Console.SetOut(sw);

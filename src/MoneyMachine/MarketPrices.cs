@@ -90,20 +90,20 @@ namespace MoneyMachine
                     {
                         switch (partIndex)
                         {
-                            case (0):
+                            case 0:
                                 price = DoubleHelper.Parse(trimmedRunnerPricesDetail);
                                 break;
 
-                            case (1):
+                            case 1:
                                 amountAvaible = DoubleHelper.Parse(trimmedRunnerPricesDetail);
                                 break;
 
-                            case (2):
+                            case 2:
                                 // Anything other than "B" (in any case) is filed as a lay price.
                                 backPrice = (trimmedRunnerPricesDetail.ToUpper() == "B");
                                 break;
 
-                            case (3):
+                            case 3:
                                 depth = Convert.ToInt32(trimmedRunnerPricesDetail);
                                 break;
                         }

@@ -283,7 +283,7 @@ namespace MoneyMachine
                 cmd.Parameters.AddWithValue("@s", zacatek);
 
                 MySqlDataReader reader = cmd.ExecuteReader();
-                if (reader.HasRows) { Logger.Log("addZapas: Already exist, returning ID", LogLevel.DEBUG); reader.Read(); id = (long)reader.GetInt64("id"); reader.Close(); cmd.Dispose(); return id; }
+                if (reader.HasRows) { Logger.Log("addZapas: Already exist, returning ID", LogLevel.DEBUG); reader.Read(); id = reader.GetInt64("id"); reader.Close(); cmd.Dispose(); return id; }
                 reader.Close();
                 cmd.Dispose();
 

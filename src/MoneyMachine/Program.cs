@@ -10,7 +10,7 @@ namespace MoneyMachine
             Logger.Log(LogLevel.INFO, "Spoustim kurzy");
             if (args.Length == 0 || args[0] != "update")
             {
-                Kurzy k = new Kurzy(true);             
+                new Kurzy(true);
                 return;
             }
 

@@ -14,7 +14,6 @@ namespace MoneyMachine
         public string StrategyName { get; protected set; }
         protected int MarketID { get; set; }
 
-        // Methods
         public Strategy(int marketID)
         {
             MarketID = marketID;
