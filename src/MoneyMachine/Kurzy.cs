@@ -490,7 +490,7 @@ namespace MoneyMachine
                                 double openLay = selKurzy[sel].First().LayPrices.Where(x => x.Price > 0).Min(x => x.Price);
                                 double closeLay = selKurzy[sel].Last().LayPrices.Where(x => x.Price > 0).Min(x => x.Price);
                                 Console.WriteLine("Max / Min / open / close Lay: " + maxLay + " - " + minLay + " - " + openLay + " - " + closeLay);
-                                _connection.addKurz(marketID, druhSazkyEnum.Lay, sel, cache[marketID].openDate, openLay, closeLay, minLay, maxLay, (closeVolume - cache[marketID].openVolume), 3);
+                                _connection.addKurz(marketID, druhSazkyEnum.Lay, sel, cache[marketID].openDate, openLay, closeLay, minLay, maxLay, (closeVolume - cache[marketID].openVolume), _storeAfterMin);
                             }
                             catch (Exception e)
                             {
@@ -508,7 +508,7 @@ namespace MoneyMachine
                                 double openBack = selKurzy[sel].First().BackPrices.Where(z => z.Price > 0).Max(y => y.Price);
                                 double closeBack = selKurzy[sel].Last().BackPrices.Where(z => z.Price > 0).Max(y => y.Price);
                                 Console.WriteLine("Max / Min / open / close Back: " + maxBack + " - " + minBack + " - " + openBack + " - " + closeBack);
-                                _connection.addKurz(marketID, druhSazkyEnum.Back, sel, cache[marketID].openDate, openBack, closeBack, minBack, maxBack, (closeVolume - cache[marketID].openVolume), 3);
+                                _connection.addKurz(marketID, druhSazkyEnum.Back, sel, cache[marketID].openDate, openBack, closeBack, minBack, maxBack, (closeVolume - cache[marketID].openVolume), _storeAfterMin);
                             }
                             catch (Exception e)
                             {
