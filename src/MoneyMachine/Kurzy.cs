@@ -70,9 +70,6 @@ namespace MoneyMachine
                 formatter.Serialize(outputStream, markety);
                 
             }
-            catch {
-                throw;
-            }
             finally
             {
                 if (outputStream != null) outputStream.Close();
@@ -91,10 +88,6 @@ namespace MoneyMachine
                 Console.SetOut(sw);
                 formatter.Serialize(sw.BaseStream, markety);
 
-            }
-            catch
-            {
-                throw;
             }
             finally
             {
